@@ -1,8 +1,5 @@
 using System;
-using ralvelin.plataforma.comum.servico_nativo;
-using ralvelin.plataforma.comum.models.servicos;
-using ralvelin.plataforma.comum.refleaction;
-using ralvelin.plataforma.comum.paramWC;
+using wisecons.plataforma.comum.refleaction;
 
 namespace fentera.comum
 {

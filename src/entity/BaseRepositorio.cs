@@ -647,7 +647,7 @@ namespace fentera.entity
                         dt_notificacao = Convert.ToString(dr["DH_ALT"]),
                         ds_title_pt = Convert.ToString(dr["DS_TITULO_PT"]),
                         ds_content_pt = Convert.ToString(dr["DS_TEXTO_PT"]),
-                        ds_title_en = Convert.ToString(dr["DS_TEXTO_PT"]),
+                        ds_title_en = Convert.ToString(dr["DS_TITULO_EN"]),
                         ds_content_en = Convert.ToString(dr["DS_TEXTO_EN"]),
                         ds_nivel = dr["CD_NIVEL"] == DBNull.Value ? "" : Convert.ToString(dr["CD_NIVEL"]),
                         ds_lido = dr["FL_LIDO"] == DBNull.Value ? "" : Convert.ToString(dr["FL_LIDO"]),

@@ -2,10 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data;
-using ralvelin.plataforma.comum.servico_nativo;
-using ralvelin.plataforma.comum.models.servicos;
-using ralvelin.plataforma.comum.refleaction;
-using ralvelin.plataforma.comum.paramWC;
+using wisecons.plataforma.comum.refleaction;
 using fentera.comum;
 
 namespace fentera.entity

@@ -7,7 +7,6 @@ using Amazon.S3;
 using Amazon.S3.Model;
 using Amazon;
 using Amazon.Runtime;
-using Amazon.S3.IO;
 using Amazon.S3.Transfer;
 
 namespace fentera.entity

@@ -1,8 +1,6 @@
 using System;
-using ralvelin.plataforma.comum.models;
-using ralvelin.plataforma.comum.models.servicos;
-using ralvelin.plataforma.comum.paramWC;
-using ralvelin.plataforma.comum.refleaction;
+using wisecons.plataforma.comum.models;
+using wisecons.plataforma.comum.refleaction;
 
 namespace fentera.models.rich_models
 {

@@ -1,14 +1,12 @@
 using System;
-using ralvelin.plataforma.comum.models;
-using ralvelin.plataforma.comum.models.servicos;
-using ralvelin.plataforma.comum.paramWC;
+using wisecons.plataforma.comum.models;
 namespace fentera.models.rich_models
 {
 	/// <summary>
 	/// Student sync procedure; property names are the parameter names, and null leaves a parameter
 	/// unset.
 	/// </summary>
-	[ralvelin.plataforma.comum.refleaction._Procedure("FENTERA", "PCK_DBSITE.SINCRONIZA_TABELA_CDB_ALUNOS")]
+	[wisecons.plataforma.comum.refleaction._Procedure("FENTERA", "PCK_DBSITE.SINCRONIZA_TABELA_CDB_ALUNOS")]
 	public class proc_dbsite_cdb_alunos : ModelBaseProcedure<int>
 	{
 		public Int64? ACTION { get; set; }

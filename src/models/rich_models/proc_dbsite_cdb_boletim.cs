@@ -1,13 +1,11 @@
 using System;
-using ralvelin.plataforma.comum.models;
-using ralvelin.plataforma.comum.models.servicos;
-using ralvelin.plataforma.comum.paramWC;
+using wisecons.plataforma.comum.models;
 namespace fentera.models.rich_models
 {
 	/// <summary>
 	/// Report card sync procedure; property names must match the procedure's parameters.
 	/// </summary>
-	[ralvelin.plataforma.comum.refleaction._Procedure("FENTERA", "PCK_DBSITE.SINCRONIZA_TABELA_CDB_BOLETIM")]
+	[wisecons.plataforma.comum.refleaction._Procedure("FENTERA", "PCK_DBSITE.SINCRONIZA_TABELA_CDB_BOLETIM")]
 	public class proc_dbsite_cdb_boletim : ModelBaseProcedure<int>
 	{
 		public Int64? ACTION { get; set; }
