@@ -48,3 +48,69 @@ CREATE TABLE TB_BOLETIM (
     DH_ALT TIMESTAMP NOT NULL DEFAULT now(),
     PRIMARY KEY (CGM, TURMA, BIMESTRE)
 );
+
+-- nota_aluno reads a report card with its class (TB_ACCESS_TURMAS: DS_TURMA, data_criacao,
+-- data_termino), CURSO the class's level name (TB_ACCESS_NIVEIS.NIVEL) and TIPO its language
+-- (TB_ACCESS_IDIOMAS.IDIOMA); MES/ANO from DATA (DH_ALT when DATA is null).
+-- calendario.listar_aula reads the diary's SITUACAO as CalendarAluno.situacao: text starting with
+-- P (presente) 1, F (falta) 2, anything else 0.
+
+-- A student's calendar entries. CD_TIPO as CalendarEventTipo (1 aula, 2 evento, 3 encontro);
+-- ID_SITUACAO 1 Ativo, 2 Inativo; NR_DIA/NR_MES/NR_ANO are DT_EVENTO's, filled by salvar.
+CREATE TABLE TB_CALENDARIO (
+    ID_CALENDARIO BIGSERIAL PRIMARY KEY,
+    ID_ALUNO BIGINT NOT NULL REFERENCES TB_ALUNO,
+    CD_TIPO INT NOT NULL,
+    DT_EVENTO TIMESTAMP NOT NULL,
+    NR_DIA INT NOT NULL,
+    NR_MES INT NOT NULL,
+    NR_ANO INT NOT NULL,
+    DS_EVENTO TEXT,
+    ID_SITUACAO INT NOT NULL DEFAULT 1,
+    DH_ALT TIMESTAMP NOT NULL DEFAULT now(),
+    ID_USU_ALT BIGINT
+);
+CREATE INDEX IX_CALENDARIO_ALUNO ON TB_CALENDARIO (ID_ALUNO, NR_ANO, NR_MES);
+
+-- Events students sign up for. FL_SITUACAO 1 Ativo, 2 Inativo, 3 Encerrado; ID_NIVEL null is open
+-- to every level; NR_INSCRITOS counts the registered sign-ups (kept by inscrever/cancelar).
+CREATE TABLE TB_EVENTO (
+    ID_EVENTO BIGSERIAL PRIMARY KEY,
+    DS_TITULO VARCHAR(200) NOT NULL,
+    DS_EVENTO TEXT,
+    DT_EVENTO TIMESTAMP NOT NULL, -- the day, at midnight
+    HR_EVENTO VARCHAR(10),
+    ID_NIVEL BIGINT,
+    NR_VAGAS INT NOT NULL DEFAULT 0,
+    NR_INSCRITOS INT NOT NULL DEFAULT 0,
+    FL_SITUACAO INT NOT NULL DEFAULT 1,
+    DH_ATU TIMESTAMP NOT NULL DEFAULT now(),
+    ID_USU_ATU BIGINT
+);
+
+-- Sign-ups: FL_SITUACAO 1 registered, 2 cancelled.
+CREATE TABLE TB_EVENTO_ALUNO (
+    ID_EVENTO BIGINT NOT NULL REFERENCES TB_EVENTO,
+    ID_ALUNO BIGINT NOT NULL REFERENCES TB_ALUNO,
+    FL_SITUACAO INT NOT NULL,
+    DH_ATU TIMESTAMP NOT NULL DEFAULT now(),
+    PRIMARY KEY (ID_EVENTO, ID_ALUNO)
+);
+
+-- Blog posts in Portuguese and English; FL_ATIVO 1 shown in the app.
+CREATE TABLE TB_BLOG (
+    ID_BLOG BIGSERIAL PRIMARY KEY,
+    FL_ATIVO SMALLINT NOT NULL DEFAULT 1,
+    DS_TITULO VARCHAR(200) NOT NULL,
+    DS_TITULO_EN VARCHAR(200),
+    DS_DESCR TEXT,
+    DS_DESCR_EN TEXT,
+    DS_CONTENT TEXT,
+    DS_CONTENT_EN TEXT,
+    QT_COMMENTS INT NOT NULL DEFAULT 0,
+    QT_LIKES INT NOT NULL DEFAULT 0,
+    DS_THUMBNAIL VARCHAR(500),
+    DS_FULLIMAGE VARCHAR(500),
+    DH_ALT TIMESTAMP NOT NULL DEFAULT now(),
+    ID_USU_ALT BIGINT
+);
