@@ -26,7 +26,7 @@ namespace fentera.Tests
 
     /// <summary>
     /// Starts, for the run, the local servers of App.config that are not listening yet: the SMTP
-    /// sink.
+    /// sink and the push stand-in (stubs/push_server.py).
     /// </summary>
     internal static class Servidores
     {
@@ -35,6 +35,11 @@ namespace fentera.Tests
         {
             iniciar(ConfigurationManager.AppSettings["smtpHost"], Convert.ToInt32(ConfigurationManager.AppSettings["smtpPort"]),
                 "python3", "-m smtpd -n -c DebuggingServer {0}:{1}");
+            Uri push = new Uri(ConfigurationManager.AppSettings["pushUrl"]);
+            string raiz = AppContext.BaseDirectory;
+            while (raiz != null && !System.IO.File.Exists(System.IO.Path.Combine(raiz, "stubs", "push_server.py")))
+                raiz = System.IO.Path.GetDirectoryName(raiz);
+            iniciar(push.Host, push.Port, "python3", "\"" + System.IO.Path.Combine(raiz ?? "", "stubs", "push_server.py") + "\" {1}");
         }
 
         private static void iniciar(string host, int porta, string programa, string argumentos)
