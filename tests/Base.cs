@@ -50,7 +50,7 @@ namespace fentera.Tests
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
             AppDomain.CurrentDomain.ProcessExit += (o, e) => { if (!p.HasExited) p.Kill(); };
-            for (int i = 0; i < 50 && !ouvindo(host, porta); i++)
+            for (int i = 0; i < 200 && !ouvindo(host, porta); i++)
                 Thread.Sleep(100);
         }
 
