@@ -40,7 +40,7 @@ namespace fentera.negocio
         /// </summary>
         private const string SQL_PACOTES = @"SELECT p.ID_PACOTE, p.ID_NIVEL AS NIVEL, n.NIVEL AS DS_NIVEL, p.DS_PACOTE,
                    (SELECT COUNT(*) FROM TB_MEMO_MESSENGER m WHERE m.TP_ORIGEM = 3 AND m.ID_ORIGEM = p.ID_PACOTE AND m.ID_TURMA = @ID_TURMA
-                       AND (@ID_ALUNO IS NULL OR m.ID_ALUNO = @ID_ALUNO) AND " + recording_aluno.SQL_MSG_ABERTA + @") AS NR_MSG_ABERTAS
+                       AND (@ID_ALUNO IS NULL OR m.ID_ALUNO = @ID_ALUNO) AND " + mensagem.SQL_SEM_RESPOSTA + @") AS NR_MSG_ABERTAS
               FROM TB_PACOTE_EXERCICIO p LEFT JOIN TB_ACCESS_NIVEIS n ON n.CODIGO = p.ID_NIVEL
              WHERE EXISTS (SELECT 1 FROM TB_EXERCICIO_ALUNO ea WHERE ea.ID_PACOTE = p.ID_PACOTE AND ea.ID_TURMA = @ID_TURMA
                        AND (@ID_ALUNO IS NULL OR ea.ID_ALUNO = @ID_ALUNO))

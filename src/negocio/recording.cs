@@ -17,7 +17,7 @@ namespace fentera.negocio
         private const string SQL_RECORDING = @"SELECT r.ID_MEMO_RECORDING, r.ID_NIVEL, n.NIVEL AS DS_NIVEL, r.DS_TITULO, r.DS_INTRO,
                    r.DS_AUDIO, r.DS_VIDEO, r.ID_SITUACAO, r.DT_INCL,
                    (SELECT COUNT(*) FROM TB_MEMO_MESSENGER m WHERE m.TP_ORIGEM = 2 AND m.ID_ORIGEM = r.ID_MEMO_RECORDING
-                       AND (@SO_ABERTAS = 0 OR " + recording_aluno.SQL_MSG_ABERTA + @")) AS QTD_MSG
+                       AND (@SO_ABERTAS = 0 OR " + mensagem.SQL_SEM_RESPOSTA + @")) AS QTD_MSG
               FROM TB_MEMO_RECORDING r LEFT JOIN TB_ACCESS_NIVEIS n ON n.CODIGO = r.ID_NIVEL";
 
         private static WISESelect selectlistOrdenacao()

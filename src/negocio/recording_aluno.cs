@@ -13,13 +13,6 @@ namespace fentera.negocio
     public class recording_aluno : servico_base, irecording_aluno
     {
         /// <summary>
-        /// A student's message (alias m) with no teacher's message after it on the same task.
-        /// </summary>
-        internal const string SQL_MSG_ABERTA = @"m.FL_DIR = 1 AND NOT EXISTS (SELECT 1 FROM TB_MEMO_MESSENGER d
-                 WHERE d.TP_ORIGEM = m.TP_ORIGEM AND d.ID_ORIGEM = m.ID_ORIGEM AND d.ID_ALUNO = m.ID_ALUNO
-                   AND d.FL_DIR = 2 AND d.ID_MSG > m.ID_MSG)";
-
-        /// <summary>
         /// The messages of one student, task and class, oldest first; the task id is returned under
         /// the names both message mappers read.
         /// </summary>
