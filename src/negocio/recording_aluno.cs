@@ -34,8 +34,7 @@ namespace fentera.negocio
         /// </summary>
         internal const string SQL_ENVIAR = @"WITH m AS (
                 INSERT INTO TB_MEMO_MESSENGER (ID_ALUNO, TP_ORIGEM, ID_ORIGEM, ID_TURMA, ID_PROFESSOR, DS_MSG, FL_DIR)
-                SELECT @ID_ALUNO, @TP_ORIGEM, @ID_ORIGEM, @ID_TURMA,
-                       (SELECT MIN(ID_PROFESSOR) FROM TB_PROFESSOR WHERE ID_USUARIO = @ID_USUARIO), @DS_MSG, @FL_DIR
+                SELECT @ID_ALUNO, @TP_ORIGEM, @ID_ORIGEM, @ID_TURMA, " + texto_aluno.SQL_PROFESSOR + @", @DS_MSG, @FL_DIR
                 RETURNING ID_MSG),
               x AS (INSERT INTO TB_MEMO_MESSENGER_ANEXO (ID_MSG, TP_ANEXO, DS_ANEXO)
                 SELECT ID_MSG, @TP_ANEXO, @DS_ANEXO FROM m WHERE @DS_ANEXO IS NOT NULL)

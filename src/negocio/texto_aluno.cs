@@ -21,7 +21,7 @@ namespace fentera.negocio
         /// <summary>
         /// The teacher of the session's user.
         /// </summary>
-        private const string SQL_PROFESSOR = "(SELECT ID_PROFESSOR FROM TB_PROFESSOR WHERE ID_USUARIO = @ID_USUARIO ORDER BY ID_PROFESSOR LIMIT 1)";
+        internal const string SQL_PROFESSOR = "(SELECT ID_PROFESSOR FROM TB_PROFESSOR WHERE ID_USUARIO = @ID_USUARIO ORDER BY ID_PROFESSOR LIMIT 1)";
 
         private const string SQL_MSG = @"SELECT m.ID_MSG, m.ID_ORIGEM AS ID_MEMO_TEXTO, t.DS_TITULO, m.ID_ALUNO, a.DS_NOME AS NM_ALUNO,
                    p.ID_PROFESSOR, p.DS_NOME AS NM_PROFESSOR, to_char(m.DH_MSG, 'DD/MM/YYYY HH24:MI') AS DH_MSG, m.DS_MSG, m.FL_DIR,
