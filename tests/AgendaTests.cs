@@ -175,7 +175,11 @@ namespace fentera.Tests
             Assert.Equal(3, s.listar_nota(aluno).Count);
             Assert.Equal(2, s.listar((int)aluno, new DateTime(2024, 1, 1)).list.Count);
 
+            // A card without a level of its own takes its class's, course name and id alike.
+            banco.comando("UPDATE TB_BOLETIM SET NIVEL = NULL WHERE TURMA = @turma", new { turma });
             var notas = s.listar_aluno_nota(aluno, 1);
+            Assert.Equal(banco.valor("SELECT NIVEL FROM TB_ACCESS_TURMAS WHERE CODIGO = @turma", new { turma }), (long)notas[0].id_nivel);
+            Assert.StartsWith("Teens", notas[0].ds_curso);
             Assert.Equal(new[] { "2.Sem/2024", "1.Sem/2023" }, notas.Select(n => n.ds_data));
             Assert.Equal(("Ana", 2, "Inglês"), (notas[0].ds_professor, notas[0].total_nota, notas[0].tipo));
             Assert.Empty(s.listar_aluno_nota(aluno, 2));

@@ -44,6 +44,12 @@ namespace fentera.Tests
             Assert.Equal(1, lista.paginacao.total);
             Assert.Equal(0, lista.list[0].EX_TOTAL);
             Assert.Equal(1, servico.update_lingua(id, "pt"));
+            // Saving back the record that listar gives keeps the stored birthday.
+            tb_aluno registro = servico.listar(id);
+            registro.DT_ANIVERSARIO = new DateTime(2011, 7, 8);
+            servico.salvar(registro);
+            servico.salvar(servico.listar(id));
+            Assert.Equal("2011-07-08", banco.valor("SELECT DT_ANIVERSARIO::text FROM TB_ALUNO WHERE ID_ALUNO = @id", new { id }));
             Assert.Equal(turma, servico.listarTurmas(id).Single().CODIGO);
             Assert.Contains(servico.turmaListNivalwise((int)a.NIVEL.Value), s => s.value == turma.ToString());
         }

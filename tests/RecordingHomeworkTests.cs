@@ -58,9 +58,11 @@ namespace fentera.Tests
             recording_aluno ra = Base.servico<recording_aluno>(Base.admin());
             ra.enviar_mensagem(new tb_recording_mensagem { ID_MEMO_RECORDING = id, ID_ALUNO = aluno, CODIGO_TURMA = turma, DS_MSG = "Dúvida", FL_DIR = 1 });
             Assert.Equal(1, s.alterar_corrigir(id).QTD_MSG);
+            ra.enviar_mensagem(new tb_recording_mensagem { ID_MEMO_RECORDING = id, ID_ALUNO = aluno, CODIGO_TURMA = Base.turma(nivel), DS_MSG = "Dúvida", FL_DIR = 1 });
             ra.enviar_mensagem(new tb_recording_mensagem { ID_MEMO_RECORDING = id, ID_ALUNO = aluno, CODIGO_TURMA = turma, DS_MSG = "Resposta" });
-            Assert.Equal(0, s.alterar_corrigir(id).QTD_MSG);
-            Assert.Equal(2, s.listar(id).QTD_MSG);
+            // The reply answers only the message of its own class.
+            Assert.Equal(1, s.alterar_corrigir(id).QTD_MSG);
+            Assert.Equal(3, s.listar(id).QTD_MSG);
         }
 
         [Fact]

@@ -94,6 +94,9 @@ namespace fentera.Tests
             Assert.True(servico.trocarsenha(u.ID_USUARIO.Value, "temp", "nova"));
             Assert.False(new seg_sessao().login(u.CD_LOGIN, "nova", "127.0.0.1", 1).FL_TROCARSENHA);
             Assert.False(servico.enviarsenha(u.ID_USUARIO.Value, 2));
+            // Without an e-mail to send it to, the password stays.
+            banco.comando("UPDATE TB_SEG_USUARIO SET DS_EMAIL = NULL WHERE ID_USUARIO = @id", new { id = u.ID_USUARIO });
+            Assert.False(servico.resetarsenha(u.ID_USUARIO.Value));
             Assert.NotNull(new seg_sessao().login(u.CD_LOGIN, "nova", "127.0.0.1", 1));
         }
 

@@ -85,8 +85,12 @@ namespace fentera.Tests
             Assert.Equal(2, s.liberar_turma(id, turma));
             Assert.Equal(1, s.listar_liberacao(turma, "carta").list.Single().FL_LIBERADO);
             Assert.Single(s.listar(turma, "carta").list);
-            long outro = Base.aluno(turma);
+            long outro = Base.aluno(turma), sem_nivel = Base.turma(nivel);
+            banco.comando("UPDATE TB_ACCESS_TURMAS SET NIVEL = NULL WHERE CODIGO = @sem_nivel", new { sem_nivel });
+            banco.comando("INSERT INTO TB_ALUNO_TURMA (ID_ALUNO, ACCESS_TURMA) VALUES (@outro, @sem_nivel)", new { outro, sem_nivel });
             long seq = s.liberar_aluno(new tb_mytext_aluno { ID_ALUNO = outro, ID_MEMO_TEXTO = id });
+            // The class of the text's level, before a later class with no level.
+            Assert.Equal(turma, Convert.ToInt64(banco.valor("SELECT ID_TURMA FROM TB_MEMO_TEXTOS_ALUNO WHERE ID_SEQ = @seq", new { seq })));
             Assert.Equal(seq, s.liberar_aluno(new tb_mytext_aluno { ID_ALUNO = outro, ID_MEMO_TEXTO = id }));
 
             tb_mytext_mensagem msg(string ds = null, long? dir = null) =>
@@ -102,11 +106,17 @@ namespace fentera.Tests
 
             s.capturar(aluno, id);
             Assert.Equal(3, situacao(aluno, id));
+            // Only the teacher's unsent message can be rewritten; else nothing changes.
+            var alheia = msg("Corrected");
+            alheia.ID_MSG = m1;
+            Assert.Equal(0, s.salvar_texto_corrigido(alheia));
+            Assert.Equal(3, situacao(aluno, id));
             var correcao = msg("Corrected");
             correcao.NT_S = "8";
             long c = s.salvar_texto_corrigido(correcao);
             Assert.Equal(4, situacao(aluno, id));
             Assert.Equal(c, s.obtem_texto_corrigir(aluno, id).ID_MSG);
+            Assert.Single(s.obtem_lista_mensagens_texto(aluno, id, turma));
             Assert.Equal(1, Base.servico<mensagem>().obtem_qtd_pendentes_mytext(professor));
 
             correcao.ID_MSG = c;
@@ -139,6 +149,12 @@ namespace fentera.Tests
             foreach (var (aluno, dir) in new[] { (a1, 1L), (a1, 1L), (a2, 1L), (a2, 2L) })
                 s.enviar_mensagem(new tb_mytext_mensagem { ID_ALUNO = aluno, ID_MEMO_TEXTO = id, CODIGO_TURMA = turma, DS_MSG = "oi", FL_DIR = dir });
             banco.comando("INSERT INTO TB_MEMO_MESSENGER (ID_ALUNO, TP_ORIGEM, ID_ORIGEM, ID_TURMA, FL_DIR) VALUES (@a2, 2, 1, @turma, 1)", new { a2, turma });
+            // A class's text list counts that class's messages only.
+            long turma2 = Base.turma(nivel), a3 = Base.aluno(turma2);
+            s.liberar_turma(id, turma2);
+            s.enviar_mensagem(new tb_mytext_mensagem { ID_ALUNO = a3, ID_MEMO_TEXTO = id, CODIGO_TURMA = turma2, DS_MSG = "oi", FL_DIR = 1 });
+            tb_mytext t = s.listar(turma, null).list.Single();
+            Assert.Equal((4L, 2L), (t.NR_MSG.Value, t.NR_MSG_ABERTAS.Value));
 
             mensagem m = Base.servico<mensagem>(Base.admin());
             var lista = m.obtem_lista_mensagens_pendentes(professor);
@@ -166,7 +182,9 @@ namespace fentera.Tests
             s.keepalive(code);
             Assert.True(Convert.ToBoolean(banco.valor("SELECT DH_ULT_ACESSO > now() - interval '1 minute' FROM TB_SEG_SESSAO_ALUNO WHERE DS_UUID = @code", new { code })));
 
+            s.enviaSessaoAluno(s.getUUIDCode("10.0.0.1"), 7, aluno, 1, 99, "Novo");
             s.cancelaSessaoAluno(code);
+            Assert.Equal("Novo", s.buscaTextoAluno(7, aluno, 1, 99));
             s.salvaTextoAluno(code, "Depois");
             s.enviaSessaoAluno(code, 7, aluno, 1, 100, "Outro");
             s.enviaSessaoAluno("desconhecido", 7, aluno, 1, 100, "Outro");

@@ -142,7 +142,7 @@ namespace fentera.negocio
                        @DS_LINGUA, @ID_USU, @ID_USU) RETURNING ID_ALUNO", valores));
             if (aluno.ID_ALUNO != null)
                 executar(@"UPDATE TB_ALUNO SET DS_NOME = @DS_NOME, CD_MATRICULA = @CD_MATRICULA, CD_CPF = @CD_CPF, DS_EMAIL = @DS_EMAIL,
-                           ID_USUARIO = @ID_USUARIO, FL_ATIVO = @FL_ATIVO, ID_SITUACAO = @ID_SITUACAO, DT_ANIVERSARIO = @DT_ANIVERSARIO,
+                           ID_USUARIO = @ID_USUARIO, FL_ATIVO = @FL_ATIVO, ID_SITUACAO = @ID_SITUACAO, DT_ANIVERSARIO = COALESCE(@DT_ANIVERSARIO, DT_ANIVERSARIO),
                            DS_LINGUA = @DS_LINGUA, ID_USU_ALT = @ID_USU, DH_ALT = now()
                      WHERE ID_ALUNO = @ID_ALUNO", valores);
             if (aluno.ACCESS_TURMA != null)

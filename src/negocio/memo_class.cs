@@ -57,7 +57,7 @@ namespace fentera.negocio
 
         public void cancelaSessaoAluno(string uuidcode)
         {
-            executar("UPDATE TB_SEG_SESSAO_ALUNO SET ID_SITUACAO = 3, DH_ALT = now() WHERE DS_UUID = @uuidcode", new { uuidcode });
+            executar("UPDATE TB_SEG_SESSAO_ALUNO SET ID_SITUACAO = 3 WHERE DS_UUID = @uuidcode", new { uuidcode });
         }
 
         /// <summary>

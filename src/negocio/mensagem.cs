@@ -7,15 +7,15 @@ namespace fentera.negocio
 {
     /// <summary>
     /// A teacher's pending messages: the student messages (FL_DIR 1) of the teacher's classes
-    /// with no teacher message sent after them on the same task.
+    /// with no teacher message sent after them on the same task and class.
     /// </summary>
     public class mensagem : servico_base, imensagem
     {
         /// <summary>
-        /// Message m is the student's and no teacher message was sent after it on its task.
+        /// Message m is the student's and no teacher message was sent after it on its task in its class.
         /// </summary>
         internal const string SQL_SEM_RESPOSTA = @"m.FL_DIR = 1 AND NOT EXISTS (SELECT 1 FROM TB_MEMO_MESSENGER r
-                 WHERE r.ID_ALUNO = m.ID_ALUNO AND r.TP_ORIGEM = m.TP_ORIGEM AND r.ID_ORIGEM = m.ID_ORIGEM AND r.FL_DIR = 2
+                 WHERE r.ID_ALUNO = m.ID_ALUNO AND r.ID_TURMA = m.ID_TURMA AND r.TP_ORIGEM = m.TP_ORIGEM AND r.ID_ORIGEM = m.ID_ORIGEM AND r.FL_DIR = 2
                    AND r.FL_ENVIADO = 1 AND (r.DH_MSG, r.ID_MSG) > (m.DH_MSG, m.ID_MSG))";
 
         private const string SQL_PENDENTES = @" FROM TB_MEMO_MESSENGER m

@@ -13,7 +13,7 @@ namespace fentera.negocio
     {
         private const int POR_PAGINA = 10;
 
-        private const string SQL_BOLETIM = @"SELECT b.*, t.DESCRICAO AS DS_TURMA, i.IDIOMA AS TIPO, n.NIVEL AS CURSO,
+        private const string SQL_BOLETIM = @"SELECT b.*, t.DESCRICAO AS DS_TURMA, i.IDIOMA AS TIPO, n.NIVEL AS CURSO, n.CODIGO AS ID_NIVEL,
                    to_char(t.DATA_CRIACAO, 'DD/MM/YYYY') AS data_criacao, to_char(t.DATA_TERMINO, 'DD/MM/YYYY') AS data_termino,
                    EXTRACT(MONTH FROM COALESCE(b.DATA, b.DH_ALT))::int AS MES, EXTRACT(YEAR FROM COALESCE(b.DATA, b.DH_ALT))::int AS ANO
               FROM TB_BOLETIM b
@@ -39,7 +39,7 @@ namespace fentera.negocio
         /// </summary>
         public List<AlunoNota> listar_aluno_nota(long ID_ALUNO, int PAGE)
         {
-            return AlunoNota.CreateList(consultar(@"SELECT COALESCE(g.NIVEL, 0) AS NIVEL,
+            return AlunoNota.CreateList(consultar(@"SELECT COALESCE(g.ID_NIVEL, 0) AS NIVEL,
                    CASE WHEN g.MES <= 8 THEN '1.Sem' ELSE '2.Sem' END || '/' || g.ANO AS DS_DATA, g.CURSO AS DS_CURSO, g.TIPO,
                    g.DS_TURMA, g.PROFESSOR AS DS_PROFESSOR, g.data_criacao AS DT_CRIACAO, g.data_termino AS DT_TERMINO,
                    COUNT(*) OVER () AS TOTAL

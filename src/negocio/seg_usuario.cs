@@ -83,7 +83,7 @@ namespace fentera.negocio
         {
             string senha = Guid.NewGuid().ToString("N").Substring(0, 8);
             object email = escalar(@"UPDATE TB_SEG_USUARIO SET DS_SENHA = md5(@senha), FL_TROCARSENHA = 1, DH_ALT = now()
-                 WHERE ID_USUARIO = @ID_USUARIO AND FL_EXCLUIDO = 0 RETURNING DS_EMAIL", new { ID_USUARIO, senha });
+                 WHERE ID_USUARIO = @ID_USUARIO AND FL_EXCLUIDO = 0 AND DS_EMAIL <> '' RETURNING DS_EMAIL", new { ID_USUARIO, senha });
             if (email == null)
                 return false;
             using (SmtpClient smtp = new SmtpClient(ConfigurationManager.AppSettings["smtpHost"], Convert.ToInt32(ConfigurationManager.AppSettings["smtpPort"])))

@@ -12,7 +12,8 @@ namespace fentera.negocio
     {
         /// <summary>
         /// Texts with their messages (NR_MSG) and the unanswered ones (NR_MSG_ABERTAS); with
-        /// @ID_ALUNO and @ID_TURMA, the situation and the messages of that student's text.
+        /// @ID_TURMA, the messages of that class; with @ID_ALUNO too, the situation and the
+        /// messages of that student's text.
         /// </summary>
         internal const string SQL_TEXTO = @"SELECT t.ID_MEMO_TEXTO, t.ID_NIVEL, n.NIVEL AS DS_NIVEL, t.DS_TITULO, t.DS_INTRO,
                    COALESCE(ta.ID_SITUACAO, t.ID_SITUACAO) AS ID_SITUACAO, t.DT_INCL, c.NR_MSG, c.NR_MSG_ABERTAS
@@ -21,7 +22,7 @@ namespace fentera.negocio
               LEFT JOIN TB_MEMO_TEXTOS_ALUNO ta ON ta.ID_MEMO_TEXTO = t.ID_MEMO_TEXTO AND ta.ID_ALUNO = @ID_ALUNO AND ta.ID_TURMA = @ID_TURMA
              CROSS JOIN LATERAL (SELECT COUNT(*) AS NR_MSG, COUNT(*) FILTER (WHERE " + mensagem.SQL_SEM_RESPOSTA + @") AS NR_MSG_ABERTAS
                      FROM TB_MEMO_MESSENGER m WHERE m.TP_ORIGEM = 1 AND m.ID_ORIGEM = t.ID_MEMO_TEXTO
-                      AND (ta.ID_ALUNO IS NULL OR (m.ID_ALUNO = ta.ID_ALUNO AND m.ID_TURMA = ta.ID_TURMA))) c";
+                      AND (ta.ID_ALUNO IS NULL OR m.ID_ALUNO = ta.ID_ALUNO) AND (@ID_TURMA IS NULL OR m.ID_TURMA = @ID_TURMA)) c";
 
         private static readonly object TODOS = new { ID_ALUNO = (long?)null, ID_TURMA = (long?)null };
 

@@ -44,7 +44,7 @@ namespace fentera.negocio
                 SELECT at.ID_ALUNO, t.ID_MEMO_TEXTO, at.ACCESS_TURMA
                   FROM TB_ALUNO_TURMA at JOIN TB_ACCESS_TURMAS tu ON tu.CODIGO = at.ACCESS_TURMA, TB_MEMO_TEXTOS t
                  WHERE at.ID_ALUNO = @ID_ALUNO AND at.FL_ATIVO = 1 AND t.ID_MEMO_TEXTO = @ID_MEMO_TEXTO
-                 ORDER BY (tu.NIVEL = t.ID_NIVEL) DESC, at.DH_INCL DESC LIMIT 1
+                 ORDER BY tu.NIVEL IS NOT DISTINCT FROM t.ID_NIVEL DESC, at.DH_INCL DESC LIMIT 1
                 ON CONFLICT (ID_ALUNO, ID_MEMO_TEXTO, ID_TURMA) DO UPDATE SET ID_SEQ = TB_MEMO_TEXTOS_ALUNO.ID_SEQ
                 RETURNING ID_SEQ", new { mytext_aluno.ID_ALUNO, mytext_aluno.ID_MEMO_TEXTO }) ?? 0L);
         }
@@ -67,7 +67,7 @@ namespace fentera.negocio
             return new WISELista<tb_mytext>
             {
                 list = tb_mytext.CreateList(consultar(texto.SQL_TEXTO + " WHERE" + SQL_NIVEL_TURMA + " ORDER BY t.DS_TITULO",
-                    new { CODIGO_TURMA = codigo_turma, TITULO = descricao, ID_ALUNO = (long?)null, ID_TURMA = (long?)null }))
+                    new { CODIGO_TURMA = codigo_turma, TITULO = descricao, ID_ALUNO = (long?)null, ID_TURMA = codigo_turma }))
             };
         }
 
@@ -119,7 +119,7 @@ namespace fentera.negocio
         public List<tb_mytext_mensagem> obtem_lista_mensagens_texto(long id_aluno, long id_memo_texto, long id_turma)
         {
             return tb_mytext_mensagem.CreateList(consultar(SQL_MSG + @" AND m.ID_ALUNO = @id_aluno AND m.ID_ORIGEM = @id_memo_texto
-                   AND m.ID_TURMA = @id_turma ORDER BY m.DH_MSG, m.ID_MSG", new { id_aluno, id_memo_texto, id_turma }));
+                   AND m.ID_TURMA = @id_turma AND m.FL_ENVIADO = 1 ORDER BY m.DH_MSG, m.ID_MSG", new { id_aluno, id_memo_texto, id_turma }));
         }
 
         /// <summary>
@@ -163,7 +163,8 @@ namespace fentera.negocio
         /// <summary>
         /// In one statement: moves the student's text (ID_ALUNO, ID_MEMO_TEXTO, CODIGO_TURMA) to
         /// situacao with the marks given, and writes the message (new, or the unsent one of ID_MSG)
-        /// with its attachment; returns the ID_MSG, 0 when the text isn't the student's.
+        /// with its attachment; returns the ID_MSG, 0 (and nothing changed) when the text isn't the
+        /// student's or ID_MSG isn't its unsent message.
         /// </summary>
         private long gravar(tb_mytext_mensagem x, long? situacao, int fl_enviado, long fl_dir)
         {
@@ -174,6 +175,8 @@ namespace fentera.negocio
                            NT_S = COALESCE(@NT_S, NT_S), NT_CC = COALESCE(@NT_CC, NT_CC), NT_V = COALESCE(@NT_V, NT_V),
                            NT_TC = COALESCE(@NT_TC, NT_TC), NT_TT = COALESCE(@NT_TT, NT_TT)
                      WHERE ID_ALUNO = @ID_ALUNO AND ID_MEMO_TEXTO = @ID_MEMO_TEXTO AND ID_TURMA = @CODIGO_TURMA
+                       AND (@ID_MSG IS NULL OR EXISTS (SELECT 1 FROM TB_MEMO_MESSENGER m WHERE m.ID_MSG = @ID_MSG AND m.FL_ENVIADO = 0
+                             AND m.TP_ORIGEM = 1 AND m.ID_ALUNO = @ID_ALUNO AND m.ID_ORIGEM = @ID_MEMO_TEXTO))
                     RETURNING ID_ALUNO, ID_MEMO_TEXTO, ID_TURMA),
                 novo AS (
                     INSERT INTO TB_MEMO_MESSENGER (ID_ALUNO, TP_ORIGEM, ID_ORIGEM, ID_TURMA, ID_PROFESSOR, DS_MSG, FL_DIR, FL_ENVIADO)
