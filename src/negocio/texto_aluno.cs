@@ -186,7 +186,7 @@ namespace fentera.negocio
                     RETURNING ID_MSG),
                 alterada AS (
                     UPDATE TB_MEMO_MESSENGER m SET DS_MSG = @DS_MSG, FL_ENVIADO = @FL_ENVIADO, DH_MSG = now()
-                      FROM ta WHERE m.ID_MSG = @ID_MSG AND m.FL_ENVIADO = 0 AND m.TP_ORIGEM = 1 AND m.ID_ALUNO = ta.ID_ALUNO AND m.ID_ORIGEM = ta.ID_MEMO_TEXTO
+                      FROM ta WHERE m.ID_MSG = @ID_MSG
                     RETURNING m.ID_MSG),
                 msg AS (SELECT ID_MSG FROM novo UNION ALL SELECT ID_MSG FROM alterada),
                 anexo AS (
