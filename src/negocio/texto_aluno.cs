@@ -176,7 +176,7 @@ namespace fentera.negocio
                            NT_TC = COALESCE(@NT_TC, NT_TC), NT_TT = COALESCE(@NT_TT, NT_TT)
                      WHERE ID_ALUNO = @ID_ALUNO AND ID_MEMO_TEXTO = @ID_MEMO_TEXTO AND ID_TURMA = @CODIGO_TURMA
                        AND (@ID_MSG IS NULL OR EXISTS (SELECT 1 FROM TB_MEMO_MESSENGER m WHERE m.ID_MSG = @ID_MSG AND m.FL_ENVIADO = 0
-                             AND m.TP_ORIGEM = 1 AND m.ID_ALUNO = @ID_ALUNO AND m.ID_ORIGEM = @ID_MEMO_TEXTO))
+                             AND m.TP_ORIGEM = 1 AND m.ID_ALUNO = @ID_ALUNO AND m.ID_ORIGEM = @ID_MEMO_TEXTO AND m.ID_TURMA = @CODIGO_TURMA))
                     RETURNING ID_ALUNO, ID_MEMO_TEXTO, ID_TURMA),
                 novo AS (
                     INSERT INTO TB_MEMO_MESSENGER (ID_ALUNO, TP_ORIGEM, ID_ORIGEM, ID_TURMA, ID_PROFESSOR, DS_MSG, FL_DIR, FL_ENVIADO)
