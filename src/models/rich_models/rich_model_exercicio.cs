@@ -243,7 +243,7 @@ namespace fentera.models.rich_models
     /// Paged search: PAGE_SIZE and PAGE_NO pick the page; the int filters cannot be null.
     /// </summary>
     [_Procedure("FENTERA", "PCK_POR_VIDEO.RECORDINGS")]
-    public class proc_video_recordings : ModelBaseProcedure<proc_video_recordings_ret>
+    public class proc_video_recordings : ModelBaseProcedure<List<proc_video_recordings_ret>>
     {
         public string TITULO { get; set; }
         public int ID_NIVEL { get; set; }
@@ -265,7 +265,7 @@ namespace fentera.models.rich_models
     }
 
     /// <summary>
-    /// Unlike RECORDINGS, this returns a List of detail rows.
+    /// Like RECORDINGS, this returns a List of rows.
     /// </summary>
     [_Procedure("FENTERA", "PCK_POR_VIDEO.RECORDING_DETAIL")]
     public class proc_video_recording_detail : ModelBaseProcedure<List<proc_video_recording_detail_ret>>

@@ -85,11 +85,10 @@ namespace fentera.models.rich_models
         [_SearchForIt]
         public Int64? FL_CHECKPOINT { get; set; }
         /// <summary>
-        /// DT_LIBERACAO is non-nullable here but nullable in tb_pacote_exercicio, so a null release
-        /// date cannot be carried in this model.
+        /// Null while the package has no release date, as in tb_pacote_exercicio.
         /// </summary>
         [_Field("TB_PACOTE_EXERCICIO")]
-        public DateTime DT_LIBERACAO { get; set; }
+        public DateTime? DT_LIBERACAO { get; set; }
 
         #endregion
 
