@@ -123,6 +123,7 @@ namespace fentera.Tests
             long codigo = servico.salvar(new tb_nivel { DS_NIVEL = "Novo " + maior });
             Assert.Equal(maior + 1, codigo);
             Assert.Equal("Novo " + maior, servico.listar(codigo).DS_NIVEL);
+            Assert.Equal("Novo " + maior, tb_nivel.Create(banco.tabela("SELECT CODIGO, NIVEL FROM TB_ACCESS_NIVEIS WHERE CODIGO = @codigo", new { codigo })).DS_NIVEL);
             servico.salvar(new tb_nivel { ID_NIVEL = codigo, DS_NIVEL = "Outro " + maior });
             Assert.Equal(codigo, servico.listar(null, null, new tb_mytext { DS_NIVEL = "Outro " + maior }).list.Single().ID_NIVEL);
         }

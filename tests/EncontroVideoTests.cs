@@ -80,6 +80,9 @@ namespace fentera.Tests
             Assert.StartsWith("https://", link);
             Assert.Contains("video/aula.mp4", link);
             Assert.Contains("Signature=", link);
+            string[] links = new string[400];
+            System.Threading.Tasks.Parallel.For(0, links.Length, i => links[i] = VideoAluno.GeneratePreSignedURL("aula" + i + ".mp4", 1));
+            Assert.All(Enumerable.Range(0, links.Length), i => Assert.Contains("video/aula" + i + ".mp4?", links[i]));
 
             s.update_view_count(id, false, aluno);
             s.update_view_count(id, true, aluno);

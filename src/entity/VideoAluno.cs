@@ -21,8 +21,6 @@ namespace fentera.entity
         private static string videoAwsSecretAccessKey = System.Configuration.ConfigurationManager.AppSettings["videoAwsSecretAccessKey"];
         private static RegionEndpoint videoBucketRegion = Amazon.RegionEndpoint.SAEast1;
 
-        private static IAmazonS3 s3Client;
-        public static string keyName;
         private static string presignedURLDuration = System.Configuration.ConfigurationManager.AppSettings["presignedURLDuration"];
 
         public Int64 id_video_recording { get; set; }
@@ -68,17 +66,16 @@ namespace fentera.entity
             try
             {
 
-                // A new client is built on every call and stored in a shared static field, so
-                // concurrent calls overwrite each other's reference.
-                s3Client = new AmazonS3Client(videoAwsAccessKeyId,
+                // Each call builds its own client and key, so concurrent calls don't share them; the
+                // client is disposed when the call ends.
+                using IAmazonS3 s3Client = new AmazonS3Client(videoAwsAccessKeyId,
                                               videoAwsSecretAccessKey,
                                               videoBucketRegion
                                               );
 
                 
-                // keyName is a public static shared across calls; the file name itself is not
-                // escaped.
-                keyName = Uri.EscapeUriString("video") +"/"+ fileName;
+                // The file name itself is not escaped.
+                string keyName = Uri.EscapeUriString("video") +"/"+ fileName;
 
 
                 GetPreSignedUrlRequest request1 = new GetPreSignedUrlRequest

@@ -30,13 +30,13 @@ namespace fentera.entity
             };
         }
 
-        public static tb_mytext Create(System.Data.DataTable DT)
+        public static tb_nivel Create(System.Data.DataTable DT)
         {
             if (DT.Rows.Count > 0)
             {
-                return tb_mytext.Create(DT.Rows[0]);
+                return tb_nivel.Create(DT.Rows[0]);
             }
-            return new tb_mytext();
+            return new tb_nivel();
         }
 
         /// <summary>

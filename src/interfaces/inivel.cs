@@ -4,14 +4,14 @@ using fentera.entity;
 namespace fentera.interfaces
 {
     /// <summary>
-    /// Levels. listar by ID returns tb_mytext, not tb_nivel.
+    /// Levels.
     /// </summary>
     public interface inivel
     {
         void setsessao(tb_seg_sessao _tb_seg_sessao);
 
         // Pegar informações do nivel
-        tb_mytext listar(long ID);
+        tb_nivel listar(long ID);
         //Pegar uma lista de niveis
         WISELista<tb_nivel> listar(WISEPaginacao pag = null, WISEFiltro filtro = null, tb_mytext texto = null);
 

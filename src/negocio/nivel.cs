@@ -17,9 +17,9 @@ namespace fentera.negocio
               FROM TB_ACCESS_NIVEIS";
 
         /// <summary>
-        /// The level in ID_NIVEL / DS_NIVEL of a tb_mytext.
+        /// The level of the code ID.
         /// </summary>
-        public tb_mytext listar(long ID)
+        public tb_nivel listar(long ID)
         {
             return tb_nivel.Create(consultar(SQL_NIVEL + " WHERE CODIGO = @ID", new { ID }));
         }
