@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using Xunit;
+using fentera.comum;
 using fentera.entity;
 using fentera.negocio;
 
@@ -141,6 +142,15 @@ namespace fentera.Tests
             Assert.Equal(texto, e.cep);
             Assert.Equal("Curitiba", e.cidade);
             Assert.Null(servico.getCEP("99999-999").cep);
+            Assert.Null(servico.getCEP("").cep);
+        }
+
+        [Fact]
+        public void formatadados_decimais_e_documento_vazio()
+        {
+            Assert.Equal(("1.234", "1.234,5", "1.234,56"), (FormataDados.getStrDouble(1234, 0), FormataDados.getStrDouble(1234.5, 1), FormataDados.getStrDouble(1234.56)));
+            Assert.Equal(1234.5, FormataDados.getDouble(FormataDados.getStrDouble(1234.5, 1)));
+            Assert.Null(FormataDados.getCnpjCpf(""));
         }
 
         [Fact]

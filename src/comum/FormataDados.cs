@@ -204,7 +204,7 @@ namespace fentera.comum
 
 		public static Int64? getCnpjCpf(string CnpjCpf)
 		{
-			if (CnpjCpf == null)
+			if (CnpjCpf == null || CnpjCpf == "")
 				return null;
 
 			// Strips punctuation so "12.345.678/0001-90" becomes a number; leading zeros are lost.
@@ -214,7 +214,7 @@ namespace fentera.comum
 
 		public static Int64? getCep(string Cep)
 		{
-			if (Cep == null)
+			if (Cep == null || Cep == "")
 				return null;
 
 			return Convert.ToInt64(Cep.Replace("-", ""));
@@ -247,13 +247,16 @@ namespace fentera.comum
 		{
 			if (valor == null)
 				return null;
-			// Zero and one decimal replace dots with commas; the two-decimal branch does not.
+			// Brazilian style, as getDouble reads it back, e.g. 1234.5 gives "1.234,5".
+			System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
+			nfi.NumberDecimalSeparator = ",";
+			nfi.NumberGroupSeparator = ".";
 			if (casas == 0)
-				return String.Format("{0:#,###,###,##0}", valor, ",.").Replace(".", ","); 
+				return String.Format(nfi, "{0:#,###,###,##0}", valor, ",.");
 			else if (casas == 1)
-				return String.Format("{0:#,###,###,##0.0}", valor, ",.").Replace(".", ",");
+				return String.Format(nfi, "{0:#,###,###,##0.0}", valor, ",.");
 			else
-				return String.Format("{0:#,###,###,##0.#0}", valor, ",.");
+				return String.Format(nfi, "{0:#,###,###,##0.#0}", valor, ",.");
 		}
 
 		public static string getStrDate(DateTime? valor)
