@@ -630,10 +630,8 @@ namespace fentera.entity
         {
             try
             {
-                List<Notificacao> listaSerie = new List<Notificacao>();
-
                 //Monta os objetos com os dados trazidos do banco
-                listaSerie = (
+                List<Notificacao> lista = (
                     from dr
                     in dt.Rows.Cast<DataRow>()
                     select new Notificacao
@@ -664,14 +662,14 @@ namespace fentera.entity
                                     tipo = Convert.ToInt32(n.Element("ID_TIPO").Value),
                                     posicao = n.Element("ID_POSICAO") == null ? 0 : Convert.ToInt32(n.Element("ID_POSICAO").Value),
 
-                                    ds_nivel = n.Element("CD_NIVEL") == null ? "0" : Convert.ToString(n.Element("CD_NIVEL").Value),
-                                    ds_prx_nivel = n.Element("CD_PRX_NIVEL") == null ? "0" : Convert.ToString(n.Element("CD_PRX_NIVEL").Value)
+                                    ds_nivel = n.Element("CD_NIVEL") == null ? "0" : n.Element("CD_NIVEL").Value,
+                                    ds_prx_nivel = n.Element("CD_PRX_NIVEL") == null ? "0" : n.Element("CD_PRX_NIVEL").Value
 
                                 }).ToList()
                     }
                 ).ToList();
 
-                return listaSerie;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -715,10 +713,8 @@ namespace fentera.entity
         {
             try
             {
-                List<NotificacaoMessage> listaSerie = new List<NotificacaoMessage>();
-
                 //Monta os objetos com os dados trazidos do banco
-                listaSerie = (
+                List<NotificacaoMessage> lista = (
                     from dr
                     in dt.Rows.Cast<DataRow>()
                     select new NotificacaoMessage
@@ -732,7 +728,7 @@ namespace fentera.entity
                     }
                 ).ToList();
 
-                return listaSerie;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -770,10 +766,8 @@ namespace fentera.entity
         {
             try
             {
-                List<Texto> listaSerie = new List<Texto>();
-
                 //Monta os objetos com os dados trazidos do banco
-                listaSerie = (
+                List<Texto> lista = (
                     from dr
                     in dt.Rows.Cast<DataRow>()
                     select new Texto
@@ -801,7 +795,7 @@ namespace fentera.entity
                     }
                 ).ToList();
 
-                return listaSerie;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -826,15 +820,13 @@ namespace fentera.entity
                 // Only the first row is read. An empty table makes Rows[0] throw
                 // IndexOutOfRangeException, unlike the tb_ Create(DataTable) overloads, which
                 // return an empty object.
-                MemoClassPercent lista = new MemoClassPercent
+                return new MemoClassPercent
                 {
                     texto_percent = Convert.ToInt32(dt.Rows[0]["TEXTO_PERCENT"]),
                     recording_percent = Convert.ToInt32(dt.Rows[0]["RECORDING_PERCENT"]),
                     homework_percent = Convert.ToInt32(dt.Rows[0]["HOMEWORK_PERCENT"])
 
                 };
-
-                return lista;
             }
             catch (Exception ex)
             {
@@ -861,15 +853,13 @@ namespace fentera.entity
             {
                 // Only the first row is read. An empty table throws, and a null in any of the four
                 // badge columns makes Convert.ToInt32 throw.
-                MemoClassBadge lista = new MemoClassBadge
+                return new MemoClassBadge
                 {
                     texto_badge = Convert.ToInt32(dt.Rows[0]["TEXTO_BADGE"]),
                     recording_badge = Convert.ToInt32(dt.Rows[0]["RECORDING_BADGE"]),
                     homework_badge = Convert.ToInt32(dt.Rows[0]["HOMEWORK_BADGE"]),
                     checkpoint_badge = Convert.ToInt32(dt.Rows[0]["CHECKPOINT_BADGE"])
                 };
-
-                return lista;
             }
             catch (Exception ex)
             {
@@ -897,10 +887,8 @@ namespace fentera.entity
         {
             try
             {
-                List<AlunoNota> listaSerie = new List<AlunoNota>();
-
                 //Monta os objetos com os dados trazidos do banco
-                listaSerie = (
+                List<AlunoNota> lista = (
                     from dr
                     in dt.Rows.Cast<DataRow>()
                     select new AlunoNota
@@ -919,7 +907,7 @@ namespace fentera.entity
                     }
                 ).ToList();
 
-                return listaSerie;
+                return lista;
             }
             catch (Exception ex)
             {

@@ -43,24 +43,22 @@ namespace fentera.entity
         public static List<Encontro> CreateList(DataTable dt)
         {
             // total_encontros, order_by and id_professor are not set from the row.
-            List<Encontro> lstEncontrosAdmin = new List<Encontro>();
+            var lstEncontrosAdmin = from DataRow dr in dt.Rows
+                                    select new Encontro()
+                                    {
+                                        id_encontro = Convert.ToInt64(dr["ID_ENCONTRO"]),
+                                        ds_titulo = Convert.ToString(dr["DS_TITULO"]),
+                                        ds_nivel = Convert.ToString(dr["NIVEL"]),
+                                        dt_iniciar = Convert.ToDateTime(dr["DT_INICIAR"]),
+                                        status = Convert.ToString(dr["STATUS"]),
+                                        row_count = Convert.ToInt32(dr["ROW_NUM"]),
+                                        is_admin = Convert.ToBoolean(dr["IS_ADMIN"]),
+                                        id_zoom = Convert.ToString(dr["ID_ZOOM_ENCONTRO"]),
+                                        tipo = Convert.ToInt32(dr["TIPO"]),
+                                        timezone = Convert.ToString(dr["TIMEZONE"])
+                                    };
 
-            var lstEncontrosAdmin2 = from DataRow dr in dt.Rows
-                                     select new Encontro()
-                                     {
-                                         id_encontro = Convert.ToInt64(dr["ID_ENCONTRO"]),
-                                         ds_titulo = Convert.ToString(dr["DS_TITULO"]),
-                                         ds_nivel = Convert.ToString(dr["NIVEL"]),
-                                         dt_iniciar = Convert.ToDateTime(dr["DT_INICIAR"]),
-                                         status = Convert.ToString(dr["STATUS"]),
-                                         row_count = Convert.ToInt32(dr["ROW_NUM"]),
-                                         is_admin = Convert.ToBoolean(dr["IS_ADMIN"]),
-                                         id_zoom = Convert.ToString(dr["ID_ZOOM_ENCONTRO"]),
-                                         tipo = Convert.ToInt32(dr["TIPO"]),
-                                         timezone = Convert.ToString(dr["TIMEZONE"])
-                                     };
-
-            return lstEncontrosAdmin2.ToList();
+            return lstEncontrosAdmin.ToList();
         }
 
     }

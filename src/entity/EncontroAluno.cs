@@ -35,22 +35,20 @@ namespace fentera.entity
         {
             try
             {
-                List<EncontroAluno> lstEncontrosAdmin = new List<EncontroAluno>();
+                var lstEncontrosAluno = from DataRow dr in dt.Rows
+                                        select new EncontroAluno()
+                                        {
+                                            id_encontro = Convert.ToInt64(dr["ID_ENCONTRO"]),
+                                            ds_titulo = Convert.ToString(dr["DS_TITULO"]),
+                                            ds_descr = Convert.ToString(dr["DS_DESCR"]),
+                                            dt_iniciar = Convert.ToDateTime(dr["DT_INICIAR"]),
+                                            ds_professor_nome = Convert.ToString(dr["DS_NOME"]),
+                                            ds_juntar_url = Convert.ToString(dr["JUNTAR_URL"]),
+                                            total_encontros = Convert.ToInt32(dr["TOTAL_ENCONTROS"]),
+                                            invitar_situacao = dr["SITUACAO"] != DBNull.Value ? Convert.ToInt32(dr["SITUACAO"]) : (int?)null
+                                        };
 
-                var lstEncontrosAdmin2 = from DataRow dr in dt.Rows
-                                         select new EncontroAluno()
-                                         {
-                                             id_encontro = Convert.ToInt64(dr["ID_ENCONTRO"]),
-                                             ds_titulo = Convert.ToString(dr["DS_TITULO"]),
-                                             ds_descr = Convert.ToString(dr["DS_DESCR"]),
-                                             dt_iniciar = Convert.ToDateTime(dr["DT_INICIAR"]),
-                                             ds_professor_nome = Convert.ToString(dr["DS_NOME"]),
-                                             ds_juntar_url = Convert.ToString(dr["JUNTAR_URL"]),
-                                             total_encontros = Convert.ToInt32(dr["TOTAL_ENCONTROS"]),
-                                             invitar_situacao = dr["SITUACAO"] != DBNull.Value ? Convert.ToInt32(dr["SITUACAO"]) : (int?)null
-                                         };
-
-                return lstEncontrosAdmin2.ToList();
+                return lstEncontrosAluno.ToList();
             }
             catch (Exception ex)
             {

@@ -20,17 +20,15 @@ namespace fentera.entity
         {
             try
             {
-                List<EncontroInvitarRespond> lst = new List<EncontroInvitarRespond>();
+                var lstRespostas = from DataRow dr in dt.Rows
+                                   select new EncontroInvitarRespond()
+                                   {
+                                       ds_nome = Convert.ToString(dr["DS_NOME"]),
+                                       dh_data = Convert.ToDateTime(dr["DH_ATU"]),
+                                       ds_situacao = Convert.ToString(dr["SITUACAO"]),
+                                   };
 
-                var lstTurmasVIRTUAL = from DataRow dr in dt.Rows
-                                       select new EncontroInvitarRespond()
-                                       {
-                                           ds_nome = Convert.ToString(dr["DS_NOME"]),
-                                           dh_data = Convert.ToDateTime(dr["DH_ATU"]),
-                                           ds_situacao = Convert.ToString(dr["SITUACAO"]),
-                                       };
-
-                return lstTurmasVIRTUAL.ToList();
+                return lstRespostas.ToList();
             }
             catch (Exception ex)
             {

@@ -42,8 +42,6 @@ namespace fentera.entity
         /// </summary>
         public static List<Video> CreateList(DataTable dt)
         {
-            List<Video> lstEncontrosAdmin = new List<Video>();
-
             // Deferred query; it runs only when ToList is called, so conversion errors surface
             // there.
             var lstVideosAdmin = from DataRow dr in dt.Rows

@@ -78,7 +78,7 @@ namespace fentera.entity
                 string keyName = Uri.EscapeUriString("video") +"/"+ fileName;
 
 
-                GetPreSignedUrlRequest request1 = new GetPreSignedUrlRequest
+                GetPreSignedUrlRequest request = new GetPreSignedUrlRequest
                 {
                     BucketName = videoBucketName,
                     Key = keyName,
@@ -86,7 +86,7 @@ namespace fentera.entity
                 };
                 // Signing happens locally from the keys; no request reaches S3, so a missing
                 // object still yields a URL.
-                urlString = s3Client.GetPreSignedURL(request1);
+                urlString = s3Client.GetPreSignedURL(request);
             }
             catch (AmazonS3Exception amazonS3Exception)
             {
