@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using fentera.comum;
 
 namespace fentera.entity
 {
@@ -62,7 +63,7 @@ namespace fentera.entity
                     id_turmas = Convert.ToString(dt.Rows[0]["ID_TURMA"]),
                     dt_iniciar = Convert.ToDateTime(dt.Rows[0]["DT_INICIAR"]).ToString("dd/MM/yyyy hh:mm tt"),
                     dt_termino = Convert.ToDateTime(dt.Rows[0]["DT_TERMINO"]).ToString("dd/MM/yyyy hh:mm tt"),
-                    is_recurring = Convert.ToInt32(dt.Rows[0]["TIPO"]) == 2 ? false : true,
+                    is_recurring = Convert.ToInt32(dt.Rows[0]["TIPO"]) != (int)EncontroTipo.scheduled,
                     weekly_day = dt.Rows[0]["WEEKLY_RECURRENCE"] == DBNull.Value ? "" : Convert.ToString(dt.Rows[0]["WEEKLY_RECURRENCE"]),
                     recurrence_tipo = dt.Rows[0]["RECURRENCE_TIPO"] == DBNull.Value ? 0 : Convert.ToInt32(dt.Rows[0]["RECURRENCE_TIPO"]),
                     id_usuario = Convert.ToInt64(dt.Rows[0]["ID_USUARIO"]),

@@ -99,14 +99,14 @@ namespace fentera.negocio
                 SELECT e.ID_ENCONTRO, e.DS_TITULO, e.DS_DESCR, COALESCE(o.DT_INICIAR, e.DT_INICIAR) AS DT_INICIAR, p.DS_NOME,
                        e.JUNTAR_URL, ea.SITUACAO
                   FROM TB_ENCONTRO e
-                  LEFT JOIN TB_ENCONTRO_OCORRENCIA o ON o.ID_ENCONTRO = e.ID_ENCONTRO AND e.TIPO = 8
+                  LEFT JOIN TB_ENCONTRO_OCORRENCIA o ON o.ID_ENCONTRO = e.ID_ENCONTRO AND e.TIPO = @recorrente
                   LEFT JOIN TB_PROFESSOR p ON p.ID_PROFESSOR = e.ID_PROFESSOR
                   LEFT JOIN TB_ENCONTRO_ALUNO ea ON ea.ID_ENCONTRO = e.ID_ENCONTRO AND ea.ID_ALUNO = @ID_ALUNO
                  WHERE EXISTS (SELECT 1 FROM TB_ENCONTRO_TURMA et
                                  JOIN TB_ALUNO_TURMA at ON at.ACCESS_TURMA = et.ID_TURMA AND at.FL_ATIVO = 1
                                 WHERE et.ID_ENCONTRO = e.ID_ENCONTRO AND at.ID_ALUNO = @ID_ALUNO)) m
                  WHERE date_trunc('month', m.DT_INICIAR) = make_date(@Ano, @MES, 1)
-                 ORDER BY m.DT_INICIAR", new { ID_ALUNO, MES, Ano });
+                 ORDER BY m.DT_INICIAR", new { ID_ALUNO, MES, Ano, recorrente = (int)EncontroTipo.recurring });
             return EncontroAluno.CreateAlunoEncontros(dt).Select(e => new CalendarEncontroAluno
             {
                 id_encontro = e.id_encontro, total_encontros = e.total_encontros, ds_titulo = e.ds_titulo, ds_descr = e.ds_descr,
