@@ -124,7 +124,7 @@ namespace fentera.comum
 			if (dr[campo] != DBNull.Value)
 			{
 				// Only the text "1" is true; "True" or other values read false.
-				result = (dr[campo].ToString() == "1") ? true : false;
+				result = dr[campo].ToString() == "1";
 			}
 			return result;
 		}

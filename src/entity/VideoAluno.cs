@@ -75,7 +75,7 @@ namespace fentera.entity
 
                 
                 // The file name itself is not escaped.
-                string keyName = Uri.EscapeUriString("video") +"/"+ fileName;
+                string keyName = "video/" + fileName;
 
 
                 GetPreSignedUrlRequest request = new GetPreSignedUrlRequest
