@@ -57,19 +57,18 @@ namespace fentera.negocio
         /// </summary>
         public long salvar(tb_dispositivo dispositivo)
         {
-            tb_dispositivo d = dispositivo;
             var valores = new
             {
-                d.ID_DISPOSITIVO, d.DEV_UUID, d.DEV_SERIAL, d.DEV_MANUFACTURER, d.DEV_MODEL, d.DEV_VERSION, d.DEV_PLATFORM, d.DS_FCM_TOKEN,
-                ID_ALUNO = (long?)null, d.ID_SITUACAO
+                dispositivo.ID_DISPOSITIVO, dispositivo.DEV_UUID, dispositivo.DEV_SERIAL, dispositivo.DEV_MANUFACTURER, dispositivo.DEV_MODEL,
+                dispositivo.DEV_VERSION, dispositivo.DEV_PLATFORM, dispositivo.DS_FCM_TOKEN, ID_ALUNO = (long?)null, dispositivo.ID_SITUACAO
             };
-            if (d.ID_DISPOSITIVO == null)
+            if (dispositivo.ID_DISPOSITIVO == null)
                 return Convert.ToInt64(escalar(SQL_GRAVAR, valores));
             executar(@"UPDATE TB_DISPOSITIVO SET DEV_UUID = @DEV_UUID, DEV_SERIAL = @DEV_SERIAL, DEV_MANUFACTURER = @DEV_MANUFACTURER,
                        DEV_MODEL = @DEV_MODEL, DEV_VERSION = @DEV_VERSION, DEV_PLATFORM = @DEV_PLATFORM, DS_FCM_TOKEN = @DS_FCM_TOKEN,
                        ID_SITUACAO = COALESCE(@ID_SITUACAO, ID_SITUACAO), DH_ALT = now()
                  WHERE ID_DISPOSITIVO = @ID_DISPOSITIVO", valores);
-            return d.ID_DISPOSITIVO.Value;
+            return dispositivo.ID_DISPOSITIVO.Value;
         }
 
         /// <summary>
@@ -77,11 +76,12 @@ namespace fentera.negocio
         /// </summary>
         public long fcm_salvar(DeviceDetails dispositivo)
         {
-            DeviceDetails d = dispositivo;
             return Convert.ToInt64(escalar(SQL_GRAVAR, new
             {
-                DEV_UUID = d.uuid, DEV_SERIAL = d.serial, DEV_MANUFACTURER = d.manufacturer, DEV_MODEL = d.devmodel, DEV_VERSION = d.version,
-                DEV_PLATFORM = d.platform, DS_FCM_TOKEN = d.fcm_token, ID_ALUNO = d.id_aluno == 0 ? null : (long?)d.id_aluno, ID_SITUACAO = (long?)null
+                DEV_UUID = dispositivo.uuid, DEV_SERIAL = dispositivo.serial, DEV_MANUFACTURER = dispositivo.manufacturer,
+                DEV_MODEL = dispositivo.devmodel, DEV_VERSION = dispositivo.version, DEV_PLATFORM = dispositivo.platform,
+                DS_FCM_TOKEN = dispositivo.fcm_token, ID_ALUNO = dispositivo.id_aluno == 0 ? null : (long?)dispositivo.id_aluno,
+                ID_SITUACAO = (long?)null
             }));
         }
     }

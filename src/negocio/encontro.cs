@@ -110,18 +110,18 @@ namespace fentera.negocio
         /// </summary>
         public long salvar(ZoomEncontro model)
         {
-            ZoomEncontro m = model;
             var valores = new
             {
-                m.ds_titulo, m.ds_descr, m.id_nivel, m.id_zoom_encontro, m.dt_iniciar, m.dt_termino, m.iniciar_url, m.juntar_url,
-                m.tipo, m.situacao, m.recurrence_tipo, m.weekly_recurrence, m.id_usuario, m.id_professor,
-                id_criar = m.id_criar == 0 ? usuario_sessao : m.id_criar, m.id_dominio, m.duracao, m.timezone, id = m.id_encontro
+                model.ds_titulo, model.ds_descr, model.id_nivel, model.id_zoom_encontro, model.dt_iniciar, model.dt_termino,
+                model.iniciar_url, model.juntar_url, model.tipo, model.situacao, model.recurrence_tipo, model.weekly_recurrence,
+                model.id_usuario, model.id_professor, id_criar = model.id_criar == 0 ? usuario_sessao : model.id_criar,
+                model.id_dominio, model.duracao, model.timezone, id = model.id_encontro
             };
-            long id = m.id_encontro ?? Convert.ToInt64(escalar("INSERT INTO TB_ENCONTRO (DS_TITULO, DT_INICIAR) VALUES (@ds_titulo, @dt_iniciar) RETURNING ID_ENCONTRO", valores));
+            long id = model.id_encontro ?? Convert.ToInt64(escalar("INSERT INTO TB_ENCONTRO (DS_TITULO, DT_INICIAR) VALUES (@ds_titulo, @dt_iniciar) RETURNING ID_ENCONTRO", valores));
             executar("UPDATE TB_ENCONTRO SET " + SQL_CAMPOS + " WHERE ID_ENCONTRO = @id", valores with { id = (long?)id });
 
-            IEnumerable<DataRow> turmas = m.ut_turma == null ? new DataRow[0] : m.ut_turma.Rows.Cast<DataRow>();
-            IEnumerable<DataRow> ocorrencias = m.ut_encontro == null ? new DataRow[0] : m.ut_encontro.Rows.Cast<DataRow>();
+            IEnumerable<DataRow> turmas = model.ut_turma == null ? new DataRow[0] : model.ut_turma.Rows.Cast<DataRow>();
+            IEnumerable<DataRow> ocorrencias = model.ut_encontro == null ? new DataRow[0] : model.ut_encontro.Rows.Cast<DataRow>();
             executar(@"DELETE FROM TB_ENCONTRO_TURMA WHERE ID_ENCONTRO = @id;
                 DELETE FROM TB_ENCONTRO_OCORRENCIA WHERE ID_ENCONTRO = @id;
                 INSERT INTO TB_ENCONTRO_TURMA (ID_ENCONTRO, ID_TURMA) SELECT DISTINCT @id, unnest(@turma);
@@ -130,7 +130,7 @@ namespace fentera.negocio
                 new
                 {
                     id,
-                    turma = turmas.Select(r => Convert.ToInt64(m.ut_turma.Columns.Contains("ID_TURMA") ? r["ID_TURMA"] : r[0])).ToArray(),
+                    turma = turmas.Select(r => Convert.ToInt64(model.ut_turma.Columns.Contains("ID_TURMA") ? r["ID_TURMA"] : r[0])).ToArray(),
                     ocorrencia = ocorrencias.Select(r => Convert.ToString(r["occurrence_id"])).ToArray(),
                     inicio = ocorrencias.Select(r => Convert.ToDateTime(r["start_time"])).ToArray(),
                     duracao = ocorrencias.Select(r => Convert.ToInt32(r["duration"])).ToArray()

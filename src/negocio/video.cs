@@ -23,7 +23,6 @@ namespace fentera.negocio
         /// </summary>
         public tb_video_recordings add_video(tb_video_recordings _addvideomodel)
         {
-            tb_video_recordings m = _addvideomodel;
             DataRow r = consultar(@"WITH v AS (
                     INSERT INTO TB_VIDEO_RECORDINGS (DS_TITULO, DS_DESCR, ID_NIVEL, DS_VIDEO, ID_USUARIO, ID_PROFESSOR, ID_USU_INCL, ID_USU_ALT)
                     VALUES (@TITLE, @DESCRIPTION, @ACCESS_LEVEL, @MEDIA_NAME, @ID_USER, @ID_TEACHER, @usuario, @usuario)
@@ -31,11 +30,15 @@ namespace fentera.negocio
                 c AS (INSERT INTO TB_VIDEO_RECORGIND_CLASSES (ID_VIDEO_RECORDING, ACCESS_CLASS)
                     SELECT DISTINCT v.ID_VIDEO_RECORDING, trim(t)::bigint FROM v, unnest(string_to_array(@turmas, ',')) t WHERE trim(t) <> '')
                 SELECT ID_VIDEO_RECORDING, CRIADA_AT FROM v",
-                new { m.TITLE, m.DESCRIPTION, m.ACCESS_LEVEL, m.MEDIA_NAME, m.ID_USER, m.ID_TEACHER, usuario = usuario_sessao,
-                      turmas = m.ID_TURMA_LIST ?? Convert.ToString(m.ID_TURMA) }).Rows[0];
-            m.ID_VIDEO_RECORDING = Convert.ToInt64(r["ID_VIDEO_RECORDING"]);
-            m.CREATED_AT = Convert.ToDateTime(r["CRIADA_AT"]);
-            return m;
+                new
+                {
+                    _addvideomodel.TITLE, _addvideomodel.DESCRIPTION, _addvideomodel.ACCESS_LEVEL, _addvideomodel.MEDIA_NAME,
+                    _addvideomodel.ID_USER, _addvideomodel.ID_TEACHER, usuario = usuario_sessao,
+                    turmas = _addvideomodel.ID_TURMA_LIST ?? Convert.ToString(_addvideomodel.ID_TURMA)
+                }).Rows[0];
+            _addvideomodel.ID_VIDEO_RECORDING = Convert.ToInt64(r["ID_VIDEO_RECORDING"]);
+            _addvideomodel.CREATED_AT = Convert.ToDateTime(r["CRIADA_AT"]);
+            return _addvideomodel;
         }
 
         /// <summary>
