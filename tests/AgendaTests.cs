@@ -25,12 +25,12 @@ namespace fentera.Tests
         {
             long aluno = Base.aluno(Base.turma(Base.nivel()));
             calendario s = Base.servico<calendario>(Base.admin());
-            long id = s.salvar(new tb_calendario { ID_ALUNO = aluno, CD_TIPO = 2, DT_EVENTO = new DateTime(2031, 5, 17, 9, 0, 0), DS_EVENTO = "Prova" });
+            long id = s.salvar(new tb_calendario { ID_ALUNO = aluno, CD_TIPO = (int)CalendarEventTipo.evento, DT_EVENTO = new DateTime(2031, 5, 17, 9, 0, 0), DS_EVENTO = "Prova" });
             tb_calendario c = s.listar(id);
             Assert.Equal(new long?[] { 17, 5, 2031 }, new[] { c.NR_DIA, c.NR_MES, c.NR_ANO });
             c.DT_EVENTO = new DateTime(2031, 6, 2, 10, 0, 0);
             s.salvar(c);
-            s.salvar(new tb_calendario { ID_ALUNO = aluno, CD_TIPO = 1, DT_EVENTO = new DateTime(2031, 6, 20), DS_EVENTO = "Inativo", ID_SITUACAO = 2 });
+            s.salvar(new tb_calendario { ID_ALUNO = aluno, CD_TIPO = (int)CalendarEventTipo.aula, DT_EVENTO = new DateTime(2031, 6, 20), DS_EVENTO = "Inativo", ID_SITUACAO = 2 });
 
             Assert.Equal(2, s.listar(id).NR_DIA);
             Assert.Equal(id, s.listar(aluno, 6L, 2031L).Single().ID_CALENDARIO);
@@ -56,9 +56,9 @@ namespace fentera.Tests
                 banco.comando("INSERT INTO TB_ENCONTRO_TURMA VALUES (@e, @t)", new { e, t });
                 return e;
             };
-            long agendado = encontro(2, "2031-03-12 19:00", turma);
-            long recorrente = encontro(8, "2031-02-01 19:00", turma);
-            encontro(2, "2031-03-13 19:00", Base.turma(Base.nivel()));
+            long agendado = encontro((int)EncontroTipo.scheduled, "2031-03-12 19:00", turma);
+            long recorrente = encontro((int)EncontroTipo.recurring, "2031-02-01 19:00", turma);
+            encontro((int)EncontroTipo.scheduled, "2031-03-13 19:00", Base.turma(Base.nivel()));
             banco.comando(@"INSERT INTO TB_ENCONTRO_OCORRENCIA (ID_ENCONTRO, ID_OCORRENCIA, DT_INICIAR) VALUES (@recorrente, 'a', '2031-03-05 19:00'),
                 (@recorrente, 'b', '2031-03-19 19:00'), (@recorrente, 'c', '2031-04-02 19:00')", new { recorrente });
             banco.comando("INSERT INTO TB_ENCONTRO_ALUNO (ID_ENCONTRO, ID_ALUNO, SITUACAO) VALUES (@agendado, @aluno, 1)", new { agendado, aluno });

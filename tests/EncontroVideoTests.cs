@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Xunit;
+using fentera.comum;
 using fentera.entity;
 using fentera.negocio;
 
@@ -34,7 +35,7 @@ namespace fentera.Tests
             ocorrencias.Columns.Add("duration");
             ocorrencias.Rows.Add("1", "2030-01-01T10:00:00", "90");
             string titulo = "Encontro " + Base.novo();
-            ZoomEncontro m = new ZoomEncontro { ds_titulo = titulo, id_nivel = nivel, dt_iniciar = new DateTime(2030, 1, 1, 10, 0, 0), tipo = 8, duracao = 90,
+            ZoomEncontro m = new ZoomEncontro { ds_titulo = titulo, id_nivel = nivel, dt_iniciar = new DateTime(2030, 1, 1, 10, 0, 0), tipo = (int)EncontroTipo.recurring, duracao = 90,
                 juntar_url = "https://zoom.us/j/1", id_professor = prof, id_usuario = usuario, ut_turma = turmas, ut_encontro = ocorrencias };
             long id = s.salvar(m);
 
