@@ -51,14 +51,13 @@ namespace fentera.negocio
         /// </summary>
         public string criar_chat_channel(criarChatChannel _model)
         {
-            criarChatChannel m = _model;
             return Convert.ToString(escalar(@"INSERT INTO TB_CHAT_CHANNEL (CHANNEL_NAME, ID_TURMA, ID_PROFESSOR, ID_ALUNO, IS_GROUP)
                 VALUES (@nome, NULLIF(@ID_TURMA, 0), NULLIF(@ID_PROFESSOR, 0), NULLIF(@ID_ALUNO, 0), @grupo)
                 ON CONFLICT (CHANNEL_NAME) DO UPDATE SET CHANNEL_NAME = EXCLUDED.CHANNEL_NAME RETURNING ID",
                 new
                 {
-                    nome = m.IS_GROUP ? "turma_" + m.ID_TURMA : "aluno_" + m.ID_ALUNO + "_professor_" + m.ID_PROFESSOR,
-                    m.ID_TURMA, m.ID_PROFESSOR, ID_ALUNO = m.IS_GROUP ? 0 : m.ID_ALUNO, grupo = m.IS_GROUP ? 1 : 0
+                    nome = _model.IS_GROUP ? "turma_" + _model.ID_TURMA : "aluno_" + _model.ID_ALUNO + "_professor_" + _model.ID_PROFESSOR,
+                    _model.ID_TURMA, _model.ID_PROFESSOR, ID_ALUNO = _model.IS_GROUP ? 0 : _model.ID_ALUNO, grupo = _model.IS_GROUP ? 1 : 0
                 }));
         }
 

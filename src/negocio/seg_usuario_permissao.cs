@@ -29,7 +29,6 @@ namespace fentera.negocio
         /// </summary>
         public long salvar(vw_seg_usuario_permissao seg_usuario_permissao)
         {
-            vw_seg_usuario_permissao p = seg_usuario_permissao;
             executar(@"INSERT INTO TB_SEG_USUARIO_PERMISSAO (ID_USUARIO, ID_PERMISSAO, FL_CONSULTAR, FL_INCLUIR, FL_ALTERAR,
                        FL_APROVAR, FL_ENCAMINHAR, FL_CHECAR_DOC)
                 SELECT @ID_USUARIO, ID_PERMISSAO, @FL_CONSULTAR * FL_CONSULTAR_ATIVO, @FL_INCLUIR * FL_INCLUIR_ATIVO,
@@ -41,11 +40,12 @@ namespace fentera.negocio
                        FL_ENCAMINHAR = EXCLUDED.FL_ENCAMINHAR, FL_CHECAR_DOC = EXCLUDED.FL_CHECAR_DOC",
                 new
                 {
-                    p.ID_USUARIO, p.ID_PERMISSAO,
-                    FL_CONSULTAR = p.FL_CONSULTAR ? 1 : 0, FL_INCLUIR = p.FL_INCLUIR ? 1 : 0, FL_ALTERAR = p.FL_ALTERAR ? 1 : 0,
-                    FL_APROVAR = p.FL_APROVAR ? 1 : 0, FL_ENCAMINHAR = p.FL_ENCAMINHAR ? 1 : 0, FL_CHECAR_DOC = p.FL_CHECAR_DOC ? 1 : 0
+                    seg_usuario_permissao.ID_USUARIO, seg_usuario_permissao.ID_PERMISSAO,
+                    FL_CONSULTAR = seg_usuario_permissao.FL_CONSULTAR ? 1 : 0, FL_INCLUIR = seg_usuario_permissao.FL_INCLUIR ? 1 : 0,
+                    FL_ALTERAR = seg_usuario_permissao.FL_ALTERAR ? 1 : 0, FL_APROVAR = seg_usuario_permissao.FL_APROVAR ? 1 : 0,
+                    FL_ENCAMINHAR = seg_usuario_permissao.FL_ENCAMINHAR ? 1 : 0, FL_CHECAR_DOC = seg_usuario_permissao.FL_CHECAR_DOC ? 1 : 0
                 });
-            return p.ID_PERMISSAO.Value;
+            return seg_usuario_permissao.ID_PERMISSAO.Value;
         }
     }
 }
